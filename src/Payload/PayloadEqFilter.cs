@@ -1,0 +1,3 @@
+namespace BelvoNia.Model;
+
+public sealed record PayloadEqFilter(string Field, PayloadValue Value) : PayloadFilter;

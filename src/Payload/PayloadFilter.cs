@@ -1,0 +1,3 @@
+namespace BelvoNia.Model;
+
+public abstract record PayloadFilter;

@@ -1,0 +1,3 @@
+namespace BelvoNia.Model;
+
+public sealed record PayloadNotFilter(PayloadFilter Child) : PayloadFilter;
