@@ -18,21 +18,13 @@ public sealed class Result
     public static Result Success() => new(null);
 
     /// <summary>A failed outcome carrying <paramref name="error"/>.</summary>
-    public static Result Error(Error error)
-    {
-        ArgumentNullException.ThrowIfNull(error);
-        return new(error);
-    }
+    public static Result Error(Error error) => new(error);
 
     /// <summary>A successful outcome carrying <paramref name="value"/>.</summary>
     public static Result<T> Success<T>(T value) => new(value, null);
 
     /// <summary>A failed outcome of a value-returning operation, carrying <paramref name="error"/>.</summary>
-    public static Result<T> Error<T>(Error error)
-    {
-        ArgumentNullException.ThrowIfNull(error);
-        return new(default, error);
-    }
+    public static Result<T> Error<T>(Error error) => new(default, error);
 
     /// <summary>True, with the error, when the operation failed.</summary>
     public bool IsError([NotNullWhen(true)] out Error? error)
