@@ -29,7 +29,7 @@ public static class PayloadFilterEvaluator
     {
         var fieldCheck = TryResolveField(eq.Field, eq.Value.Kind, schema);
         if (fieldCheck.IsError(out var err)) return Result.Error<bool>(err);
-        return document.TryGet(eq.Field, out var actual) && actual.Equals(eq.Value)
+        return document.TryGet(eq.Field, out var actual) && actual.Contains(eq.Value)
             ? Result.Success(true)
             : Result.Success(false);
     }

@@ -93,6 +93,8 @@ public class PayloadTests
         Assert.False(Match(PayloadFilters.In("tags", PayloadValue.Utf8String("Blue")), arrays));
         Assert.True(Match(PayloadFilters.In("ids", PayloadValue.Int64(1), PayloadValue.Int64(5)), arrays));
         Assert.False(Match(PayloadFilters.In("ids", PayloadValue.Int64(4)), arrays));
+        Assert.True(Match(PayloadFilters.Eq("tags", PayloadValue.Utf8String("red")), arrays));
+        Assert.False(Match(PayloadFilters.Eq("ids", PayloadValue.Int64(4)), arrays));
         Assert.True(Match(PayloadFilters.Range("score", PayloadValue.Int64(42), PayloadValue.Int64(42)), Acme));
         Assert.False(Match(PayloadFilters.Eq("score", PayloadValue.Int64(42)), arrays));
         Assert.False(Match(PayloadFilters.Range("score", PayloadValue.Int64(0)), arrays));
