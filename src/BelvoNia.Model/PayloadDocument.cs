@@ -16,5 +16,5 @@ public sealed class PayloadDocument
     public bool IsEmpty => this.Fields.IsEmpty;
 
     public bool TryGet(string field, out PayloadValue value)
-        => this.Fields.TryGetValue(field, out value!);
+        => this.Fields.TryGetValue(field, out value);
 }

@@ -29,9 +29,7 @@ public static class PayloadFilterEvaluator
     {
         var fieldCheck = TryResolveField(eq.Field, eq.Value.Kind, schema);
         if (fieldCheck.IsError(out var err)) return Result.Error<bool>(err);
-        return document.TryGet(eq.Field, out var actual) && actual.Contains(eq.Value)
-            ? Result.Success(true)
-            : Result.Success(false);
+        return Result.Success(document.TryGet(eq.Field, out var actual) && actual.Contains(eq.Value));
     }
 
     private static Result<bool> MatchIn(PayloadInFilter inn, PayloadDocument document, PayloadSchema schema)

@@ -33,7 +33,7 @@ public sealed class SparseVector
     public ImmutableArray<SparseTerm> Terms { get; }
 
     /// <summary>True when no lexical mass is present.</summary>
-    public bool IsEmpty => Terms.IsDefaultOrEmpty || Terms.Length == 0;
+    public bool IsEmpty => Terms.IsDefaultOrEmpty;
 
     /// <summary>Count of distinct terms.</summary>
     public int TermCount => IsEmpty ? 0 : Terms.Length;
